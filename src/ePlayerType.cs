@@ -1,0 +1,5 @@
+public enum ePlayerType
+{
+    STUDENT,
+    SOCIETY,
+}
