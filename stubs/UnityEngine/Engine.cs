@@ -47,7 +47,7 @@ namespace UnityEngine
         public static void Frame()
         {
             frameCount++;
-            foreach (Component component in Live().Where(c => !c.started))
+            foreach (Component component in Live().Where(c => !c.started && c.enabledNow))
             {
                 component.started = true;
                 Send(component, "Start");
