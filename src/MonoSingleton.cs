@@ -24,8 +24,12 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
     {
         Destroy();
 
-        // Clearing the reference lets the next Get build or find a fresh instance.
-        ms_Instance = null;
+        // Clearing the reference lets the next Get build or find a fresh instance. A destroyed copy
+        // that is not the instance leaves it in place.
+        if (ms_Instance == this)
+        {
+            ms_Instance = null;
+        }
     }
 
     //靜態方法，函式名稱是固定的

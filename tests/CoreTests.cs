@@ -42,6 +42,10 @@ public class CoreTests : SceneTest
         Assert.True(first == null && second == null);
         Assert.Equal("_Managers", fresh.transform.parent.gameObject.name);
         Assert.Equal(1, fresh.initials);
+
+        Object.Destroy(new GameObject("c").AddComponent<CountingManager>().gameObject);
+        Assert.Same(fresh, CountingManager.Get());
+        Assert.Equal(1, fresh.initials);
     }
 
     [Fact]
