@@ -103,11 +103,9 @@ public class MultiImageDownloader : MonoSingleton<MultiImageDownloader>
     {
         foreach (var item in requests)
         {
-            // Only requests with no error string are reported; failed ones are only logged.
-            if (!RequestHasError(item))
-            {
-                OnDownloadImageUnitCompleteEvent?.TryInvoke(item.webRequest);
-            }
+            // Every request is reported; a failed one is logged first, and the handler reads its result.
+            RequestHasError(item);
+            OnDownloadImageUnitCompleteEvent?.TryInvoke(item.webRequest);
         }
 
         // Requests are disposed only after every handler has run.

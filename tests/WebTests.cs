@@ -88,12 +88,15 @@ public class WebTests : SceneTest
         string missing = "https://images.example.tw/images/missing.png";
         ImageLoader loader = ImageLoader.Get();
         List<string> completed = new List<string>();
+        List<string> failed = new List<string>();
         loader.OnDownloadImageUnitCompleteEvent += completed.Add;
+        loader.OnDownloadImageUnitFailedEvent += failed.Add;
 
         Assert.Null(loader.TryGetImageTexture(apple));
         Assert.Null(loader.TryGetImageTexture(missing));
         RunUntil(() => completed.Count > 0);
         Assert.Equal(new[] { apple }, completed);
+        Assert.Equal(new[] { missing }, failed);
         Assert.NotNull(loader.TryGetImageTexture(apple));
         Assert.Null(loader.TryGetImageTexture(missing));
 
