@@ -79,10 +79,12 @@ public class ImageLoader : MonoSingleton<ImageLoader>
                 Debug.LogError("Can't download: " + request.url);
                 OnDownloadImageUnitFailedEvent?.TryInvoke(request.url);
             }
+            else
+            {
+                _cachedImages.Add(request.url, texture);
 
-            _cachedImages.Add(request.url, texture);
-
-            OnDownloadImageUnitCompleteEvent?.TryInvoke(request.url);
+                OnDownloadImageUnitCompleteEvent?.TryInvoke(request.url);
+            }
         }
 
         request.Dispose();
