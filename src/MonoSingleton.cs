@@ -91,12 +91,12 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
 
             gameObject.transform.SetParent(managerTF.transform);
 
-            DontDestroyOnLoad((gameObject as GameObject));
+            DontDestroyOnLoad(gameObject);
 
             // A loaded prefab may already carry T; otherwise the component is added to the new
             // object.
-            ms_Instance = ((gameObject as GameObject).GetComponent<T>() != null ?
-                (gameObject as GameObject).GetComponent<T>() : (gameObject as GameObject).AddComponent<T>());
+            ms_Instance = (gameObject.GetComponent<T>() != null ?
+                gameObject.GetComponent<T>() : gameObject.AddComponent<T>());
 
             ms_Instance.Initial();
         }
