@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary> Jobs 14 and 15: singleton managers and the inspector attributes. </summary>
+/// <summary> Singleton managers and the inspector attributes. </summary>
 public class CoreTests : SceneTest
 {
     private class CountingManager : MonoSingleton<CountingManager>

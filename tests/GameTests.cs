@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary> Jobs 6 to 10: the mini-games, sound, the standalone switcher and the alert's height. </summary>
+/// <summary> The mini-games, sound, the standalone switcher and the alert's height. </summary>
 public class GameTests : SceneTest
 {
     [Fact]

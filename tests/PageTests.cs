@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary> Jobs 1 to 5 and 16: the main page, the sign-up forms and the knowledge base. </summary>
+/// <summary> The main page, the sign-up forms and the knowledge base. </summary>
 public class PageTests : SceneTest
 {
     private static readonly string[] FilledStudentForm =

@@ -7,7 +7,7 @@ using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
-/// <summary> Jobs 11 to 13, against the web stand-in started here on a free port. </summary>
+/// <summary> The web calls, against the web stand-in started here on a free port. </summary>
 public class WebTests : SceneTest
 {
     private readonly string _www = Directory.CreateTempSubdirectory().FullName;
